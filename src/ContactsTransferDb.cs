@@ -16,7 +16,7 @@ namespace ContactsTransfer
         {
             try
             {
-                IQueryable<KnownDevice> iKnownDevices = from KnownDevice device in this.dataContext.DeviceDbTable
+                IQueryable<KnownDevice> iKnownDevices = from device in this.dataContext.DeviceDbTable
                                                         where device.BtAddress.Equals(btAddress)
                                                         select device;
 
