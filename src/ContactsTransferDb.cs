@@ -20,9 +20,7 @@ namespace ContactsTransfer
                                                         where device.BtAddress.Equals(btAddress)
                                                         select device;
 
-                int nDevices = iKnownDevices.Count();
-
-                return nDevices == 0 ? false : true;
+                return iKnownDevices.Count() != 0;
             }
 
             catch (Exception)
